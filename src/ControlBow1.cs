@@ -27,7 +27,7 @@ public class controlbow1 : MonoBehaviour
 		if (KindArrow>4) {
 			KindArrow =0;
 		}
-		// The last shot drops slArrow to -1, which triggers game over. CallArrowID loads nothing
+		// The last shot drops slArrow to 0, which triggers game over. CallArrowID loads nothing
 		// once the count is zero or less.
 		slArrow--;
 		// isFire stays true during the delay, which blocks drawing until the next arrow is nocked.
@@ -58,7 +58,7 @@ public class controlbow1 : MonoBehaviour
 	{
 		TextslArrow.text = slArrow.ToString();
 
-		if (slArrow<0 && !GM.isWinLevel) {
+		if (slArrow<=0 && !GM.isWinLevel) {
 			GM.isGameOver = true;
 			// The game over sound plays once.
 			if (!isFlag0) {

@@ -98,6 +98,20 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void ShootingTheLastArrowEndsTheGameWithOneSound () {
+		Play (2);
+		Draw (0);
+		Run ("release", "wait 2");
+		Assert.Equal (1, controlbow1.slArrow);
+		Assert.False (GM.isGameOver);
+		Draw (0);
+		Run ("release", "wait 2");
+		Assert.Equal (0, controlbow1.slArrow);
+		Assert.True (GM.isGameOver);
+		Assert.Single (Sounds (), "AGameOver");
+	}
+
+	[Fact]
 	public void TheWaveIsReadAndReleasedThreeSecondsAfterTheSceneOpens () {
 		Play ();
 		LevelControl level = Find<LevelControl> ();
