@@ -35,7 +35,7 @@ public class ObjectPool : MonoBehaviour {
 			}
 			
 			for (int n = 0; n < bufferAmount; n++) {
-				GameObject newObj = Instantiate(objectPrefab) as GameObject;
+				GameObject newObj = Instantiate(objectPrefab);
 				// The pool matches by name, so each copy must keep its prefab's name without the
 				// clone suffix.
 				newObj.name = objectPrefab.name;
@@ -60,7 +60,7 @@ public class ObjectPool : MonoBehaviour {
 					
 					return pooledObject;
 				} else if (!onlyPooled) {
-					return Instantiate(objectPrefabs[i]) as GameObject;
+					return Instantiate(objectPrefabs[i]);
 				}
 				
 				break;
