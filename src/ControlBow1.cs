@@ -18,7 +18,7 @@ public class controlbow1 : MonoBehaviour
 	// control arrow
 	public Text TextslArrow;
 	public static int slArrow , KindArrow;
-	private bool isFlag0;
+	private bool isGameOverSoundPlayed;
 	IEnumerator ReplayAToB()
 	{
 		// The kind cycles through 0 to 4 to match the five mArrow slots, so stArrow needs five
@@ -45,7 +45,7 @@ public class controlbow1 : MonoBehaviour
 	{
 		isFire = false;
 		AsFire = false;
-		isFlag0 = false;
+		isGameOverSoundPlayed = false;
 		mFire = isFire;
 		// The start arrays hold 10 entries, and elBow1 must be at least as long as elBow.
 		for (int i = 0; i < elBow.Length; i++) {
@@ -61,9 +61,9 @@ public class controlbow1 : MonoBehaviour
 		if (slArrow<=0 && !GM.isWinLevel) {
 			GM.isGameOver = true;
 			// The game over sound plays once.
-			if (!isFlag0) {
+			if (!isGameOverSoundPlayed) {
 				Sound.instance.SGameOver ();
-				isFlag0 = true;
+				isGameOverSoundPlayed = true;
 			}
 		}
 		if (Input.GetMouseButtonUp (0)) {
