@@ -19,7 +19,7 @@ public class controlbow1 : MonoBehaviour
 	public Text TextslArrow;
 	public static int slArrow , KindArrow;
 	private bool isGameOverSoundPlayed;
-	IEnumerator ReplayAToB()
+	IEnumerator ReplayArrowToBow()
 	{
 		// The kind cycles through 0 to 4 to match the five mArrow slots, so stArrow needs five
 		// entries.
@@ -109,7 +109,7 @@ public class controlbow1 : MonoBehaviour
 		mArrow [KindArrow].transform.parent = null;
 		mArrow [KindArrow].GetComponent<Rigidbody> ().isKinematic = false;
 		mArrow [KindArrow].GetComponent<Rigidbody> ().AddForce (17*Drag.Distan ,ForceMode .Impulse );
-		StartCoroutine (ReplayAToB ());
+		StartCoroutine (ReplayArrowToBow ());
 	}
 	public void CallArrowID (int ID)
 	{
